@@ -135,6 +135,7 @@ public class GameManager : MonoBehaviour
         {
             rccCanvas.SetActive(true);
         }
+        miniMap.SetActive(true);
             
         
         // Level 4 hides the map and record bar and makes controls invisible while still letting
@@ -156,7 +157,6 @@ public class GameManager : MonoBehaviour
         missionInstructionBox.GetComponent<AudioSource>().clip = levelStats.instructionVO;
         StartCoroutine(Typer(levelStats.missionText));
         pauseButton.SetActive(true);
-        miniMap.SetActive(true);
 
         // Levels 0 and 1 show the drive button for one line only, the earlier branch turns it on
         // and this turns it off.
@@ -198,10 +198,9 @@ public class GameManager : MonoBehaviour
             activeLevel.transform.GetChild(0).gameObject.SetActive(false);
 
         }
-        miniMap.SetActive(true);
-
         if (!skipBtn)
         {
+            miniMap.SetActive(true);
             activeObjective = levelObj[objectiveCount].gameObject;
             activeObjective.SetActive(true);
 
