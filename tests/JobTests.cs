@@ -242,9 +242,10 @@ public class JobTests : HostTest
         Play(1, 2, "wait 5.3");
         Transform car = GameObject.Find("ArrivingCar").transform;
         Assert.Equal(0, car.localPosition.z);
+        Assert.Equal(0, Get<AudioSource>("ArrivingCar").plays);
         Run("wait 0.7");
         Assert.InRange(car.localPosition.z, 1, 4);
-        Assert.True(Get<AudioSource>("ArrivingCar").plays > 0);
+        Assert.Equal(1, Get<AudioSource>("ArrivingCar").plays);
         Run("wait 0.7");
         Assert.Equal(5, car.localPosition.z, 3);
         Assert.Equal(90, car.localEulerAngles.y, 3);

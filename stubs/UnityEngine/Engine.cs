@@ -23,7 +23,7 @@ namespace UnityEngine
         const double Epsilon = 1e-6;
         internal static readonly List<GameObject> objects = new List<GameObject>();
         static readonly List<Routine> routines = new List<Routine>();
-        static readonly List<(MonoBehaviour script, string method, double due)> invokes = new List<(MonoBehaviour, string, double)>();
+        static readonly List<(Action call, double due)> invokes = new List<(Action, double)>();
         static readonly List<(Object target, double due)> destroys = new List<(Object, double)>();
         static readonly List<(string name, Action build)> scenes = new List<(string, Action)>();
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
@@ -118,8 +118,7 @@ namespace UnityEngine
             foreach (var i in invokes.Where(i => i.due <= time + Epsilon).ToArray())
             {
                 invokes.Remove(i);
-                if (!i.script.destroyed)
-                    Call(i.script, i.method);
+                i.call();
             }
             foreach (var d in destroys.Where(d => d.due <= time + Epsilon).ToArray())
             {
@@ -193,7 +192,8 @@ namespace UnityEngine
                 r.until = time + wait.seconds;
         }
 
-        internal static void Invoke(MonoBehaviour script, string method, float delay) => invokes.Add((script, method, time + delay));
+        /// <summary>Calls back after the delay in game time, at the end of a frame.</summary>
+        internal static void Later(float delay, Action call) => invokes.Add((call, time + delay));
 
         internal static void Destroy(Object target, float delay) => destroys.Add((target, time + delay));
 

@@ -185,6 +185,10 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartRoutine(this, routine);
 
-        public void Invoke(string methodName, float time) => Engine.Invoke(this, methodName, time);
+        public void Invoke(string methodName, float time) => Engine.Later(time, () =>
+        {
+            if (!destroyed)
+                Engine.Call(this, methodName);
+        });
     }
 }

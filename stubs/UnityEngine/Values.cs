@@ -71,7 +71,7 @@ namespace UnityEngine
 
         public void Play() => PlayOneShot(clip);
 
-        public void PlayDelayed(float delay) => Play();
+        public void PlayDelayed(float delay) => Engine.Later(delay, Play);
 
         public void PlayOneShot(AudioClip clip)
         {
