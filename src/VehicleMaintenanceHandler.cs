@@ -112,7 +112,7 @@ public class VehicleMaintenanceHandler : MonoBehaviour {
 		else if (!carCoreScript.BodyShow)
 		{
 			assembleBody.SetActive(true);
-			StartCoroutine( showDialog ("Congratulations! You have successfully assemble all new suspension parts. Its time to assemble body parts" )); 
+			StartCoroutine( showDialog ("Congratulations! You have successfully assemble all new engine parts. Its time to assemble body parts" )); 
 		}
 		// Only true when none of the branches above ran, so no stage button stays visible once the
 		// objective is reported.
