@@ -105,9 +105,9 @@ public class UIManager : MonoBehaviour
 
     public void DisableAllControls()
     {
-        foreach (GameObject contol in Controls)
+        foreach (GameObject control in Controls)
         {
-            contol.SetActive(false);
+            control.SetActive(false);
         }
     }
 
@@ -257,18 +257,15 @@ public class UIManager : MonoBehaviour
         if (price == 0)
             return;
 
-        int gem = 0;
+        int cash = PlayerPrefs.GetInt("cash") + price;
 
-            gem = PlayerPrefs.GetInt("cash");
-            gem += price;
-        
         // Grows the box, moves it from an offset, then shrinks it after a 1 s delay.
         iTween.ScaleTo(cashBox, iTween.Hash("x", 1.5f, "y", 1.5f, "time", 1.0, "easeType", iTween.EaseType.easeOutBack, "delay", 0, "isLocal", true));
         iTween.MoveFrom(cashBox, iTween.Hash("x", 700f, "y", -384f, "time", 1.0, "easeType", iTween.EaseType.linear, "delay", 0, "isLocal", true));
 
         iTween.ScaleTo(cashBox, iTween.Hash("x", 0.1f, "y", 0.11f, "time", 1.0, "easeType", iTween.EaseType.easeOutBack, "delay", 1.0, "isLocal", true));
-        cashBox.GetComponent<Text>().text = string.Empty + gem;
-        PlayerPrefs.SetInt("cash", gem);
+        cashBox.GetComponent<Text>().text = string.Empty + cash;
+        PlayerPrefs.SetInt("cash", cash);
     }
 
 }
