@@ -39,7 +39,7 @@ public class GameManager : MonoBehaviour
     public float playerHealth;
     public float targetTime;
     public Transform spawnPoints;
-    private bool skipBtn;
+    private bool storySkipped;
     public Timer timerRef;
     public AudioSource myAudio;
     private bool deadOnce = true;
@@ -111,16 +111,16 @@ public class GameManager : MonoBehaviour
 
     /// <summary>
     /// Skip button handler. Repeats the setup that LevelAnims does when the story runs to the end;
-    /// the skipBtn flag makes that coroutine skip its own copy, so it runs once.
+    /// the storySkipped flag makes that coroutine skip its own copy, so it runs once.
     /// </summary>
     public void skipStory()
     {
-        skipBtn = true;
+        storySkipped = true;
 
         activeLevel.transform.GetChild(0).gameObject.SetActive(false);
 
         // Assumes at least one objective; an empty array throws here.
-        activeObjective = levelObj[objectiveCount].gameObject;
+        activeObjective = levelObj[objectiveCount];
         activeObjective.SetActive(true);
 
         winText.text = levelStats.winDialogText;
@@ -182,7 +182,7 @@ public class GameManager : MonoBehaviour
             {
                 // The flag is checked only between scenes, so a skip ends the loop once the
                 // current wait finishes.
-                if (!skipBtn)
+                if (!storySkipped)
                 {
                     levelStats.animScene[i].SetActive(true);
 
@@ -198,10 +198,10 @@ public class GameManager : MonoBehaviour
             activeLevel.transform.GetChild(0).gameObject.SetActive(false);
 
         }
-        if (!skipBtn)
+        if (!storySkipped)
         {
             miniMap.SetActive(true);
-            activeObjective = levelObj[objectiveCount].gameObject;
+            activeObjective = levelObj[objectiveCount];
             activeObjective.SetActive(true);
 
             winText.text = levelStats.winDialogText;
@@ -254,7 +254,7 @@ public class GameManager : MonoBehaviour
     {
         missionInstructionBox.SetActive(true);
         yield return new WaitForSeconds(0.04f);
-        foreach (char letter in instruction.ToCharArray())
+        foreach (char letter in instruction)
         {
             missionText.GetComponent<AudioSource>().Play();
             // Text is appended, not reset, so the field must be empty before this runs.
@@ -279,7 +279,7 @@ public class GameManager : MonoBehaviour
 
         if (rccCamera.GetComponent<RCC_Camera>().playerCar != null)
         {
-            miniMap.GetComponentInChildren<bl_HudManager>().LocalPlayer = rccCamera.GetComponent<RCC_Camera>().playerCar.gameObject.transform;       
+            miniMap.GetComponentInChildren<bl_HudManager>().LocalPlayer = rccCamera.GetComponent<RCC_Camera>().playerCar.transform;       
             
             // Engine sound limits are set only when a car controller exists in the scene.
             FindObjectOfType<RCC_CarControllerV3>().maxEngineSoundVolume = 0.85f;
@@ -321,7 +321,7 @@ public class GameManager : MonoBehaviour
     public void UpdateObjective()
     {
         
-         levelObj[objectiveCount].gameObject.SetActive(false);
+         levelObj[objectiveCount].SetActive(false);
         objectiveCount++;
         if (objectiveCount >= levelObj.Length)
         {
@@ -330,7 +330,7 @@ public class GameManager : MonoBehaviour
         }
         else
         {
-            activeObjective = levelObj[objectiveCount].gameObject;
+            activeObjective = levelObj[objectiveCount];
             activeObjective.SetActive(true);
         }
     }
