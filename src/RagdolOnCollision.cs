@@ -16,7 +16,7 @@ public class RagdolOnCollision : MonoBehaviour {
 
     void showParticle()
     {
-        GameObject souldparticle = Instantiate(souldParticle) as GameObject;
-        souldparticle.transform.position = this.gameObject.transform.position;
+        GameObject particle = Instantiate(souldParticle);
+        particle.transform.position = this.gameObject.transform.position;
     }
 }
