@@ -116,13 +116,13 @@ public class LevelSelection : MonoBehaviour
     /// Resets cash when task 0 is picked with car 0, and gives a fixed starting amount for task 1
     /// by car; any other pair leaves cash as it is.
     /// </summary>
-    private void setCash(int i)
+    private void setCash(int task)
     {
-        if (i == 0 && PlayerPrefs.GetInt("SelectedCarNo")==0)
+        if (task == 0 && PlayerPrefs.GetInt("SelectedCarNo")==0)
         {
             PlayerPrefs.SetInt("cash", 0);
         }
-       else if (i == 1)
+       else if (task == 1)
         {
             if (PlayerPrefs.GetInt("SelectedCarNo") == 1)
             {
@@ -149,10 +149,10 @@ public class LevelSelection : MonoBehaviour
     /// The task index is stored as the car's current level, which GameManager reads to choose what
     /// to keep.
     /// </summary>
-    public void LevelHandler(int i)
+    public void LevelHandler(int task)
     {
-        PlayerPrefs.SetInt(PlayerPrefs.GetString("SelectedCarName") + "CurrentLevel", i);
-        setCash(i);
+        PlayerPrefs.SetInt(PlayerPrefs.GetString("SelectedCarName") + "CurrentLevel", task);
+        setCash(task);
         // Every car loads the same scene; the level data for each car lives inside it.
         StartCoroutine(Loading("GamePlayClassic"));   
     }
@@ -168,30 +168,30 @@ public class LevelSelection : MonoBehaviour
     /// Stores car name and zero-based car number (button number minus one). From car 2 on, task 0
     /// stays hidden and at least task 1 is unlocked.
     /// </summary>
-    private void UnlockLevels(string selectedLevel, int selectedTycoonStateNo)
+    private void UnlockLevels(string carName, int carButtonNo)
     {
-        PlayerPrefs.SetString("SelectedCarName", selectedLevel);
-        PlayerPrefs.SetInt("SelectedCarNo", selectedTycoonStateNo - 1);
-        int x = 0;
-        if (selectedTycoonStateNo>=2)
+        PlayerPrefs.SetString("SelectedCarName", carName);
+        PlayerPrefs.SetInt("SelectedCarNo", carButtonNo - 1);
+        int firstTask = 0;
+        if (carButtonNo>=2)
         {
             tycoonStages[0].SetActive(false);
-            x = 1;
-            if (PlayerPrefs.GetInt(selectedLevel + "UnlockedLevels") == 0)
+            firstTask = 1;
+            if (PlayerPrefs.GetInt(carName + "UnlockedLevels") == 0)
             {
-                PlayerPrefs.SetInt(selectedLevel + "UnlockedLevels", 1);
+                PlayerPrefs.SetInt(carName + "UnlockedLevels", 1);
             }
         }
         else
         {
             tycoonStages[0].SetActive(true);
-            x = 0;
+            firstTask = 0;
         }
 
-        unlocklevels = PlayerPrefs.GetInt(selectedLevel + "UnlockedLevels");
-       // Enables tasks from x up to the unlocked count inclusive; tycoonStages must hold at least
-       // unlocklevels + 1 entries.
-       for (int i = x; i <= unlocklevels; i++)
+        unlocklevels = PlayerPrefs.GetInt(carName + "UnlockedLevels");
+       // Enables tasks from firstTask up to the unlocked count inclusive; tycoonStages must hold
+       // at least unlocklevels + 1 entries.
+       for (int i = firstTask; i <= unlocklevels; i++)
         {
             tycoonStages[i].GetComponent<Button>().interactable = true;
         }
