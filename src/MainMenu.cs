@@ -37,7 +37,7 @@ public class MainMenu : MonoBehaviour {
         {
             if (asyncLevelLoad != null)
             {
-                LoadingFiller.GetComponent<Image>().fillAmount = asyncLevelLoad.progress;
+                LoadingFiller.fillAmount = asyncLevelLoad.progress;
             }
 
         }
