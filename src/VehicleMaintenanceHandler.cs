@@ -6,7 +6,7 @@ using UnityEngine.UI;
 public class VehicleMaintenanceHandler : MonoBehaviour {
   
 	#region "Declaration" 
-	#region karcontreolle
+	#region "Scene references"
 	[Header("Vehicles")]
 	public GameObject vehicleByParts;
 	[Header("Vehicles")]
@@ -38,7 +38,7 @@ public class VehicleMaintenanceHandler : MonoBehaviour {
 	public static VehicleMaintenanceHandler instance;
 	#endregion
 
-	#region "Start, Awake and Upadte()"  
+	#region "Start, Awake and Update()"  
 	void Awake()
 	{
 		// Set in Awake so other scripts can use it from their Start; with several handlers, the
@@ -56,7 +56,7 @@ public class VehicleMaintenanceHandler : MonoBehaviour {
 	}
 	#endregion
 
-	#region "Mobile BTn Event to start and stop basic movements of the vehicle (forward, back , left, light)"
+	#region "Mobile button events"
 
 	public void setTheValue(bool val) 
 	{
@@ -69,7 +69,7 @@ public class VehicleMaintenanceHandler : MonoBehaviour {
 		carCoreScript.setCamera();
 	}
 	#endregion
-	#region assembing
+	#region Assembling
 	public void assembleSuspensionEvent()
 	{
 		loadingObj.SetActive(true);
@@ -122,7 +122,7 @@ public class VehicleMaintenanceHandler : MonoBehaviour {
 	}
 	#endregion
 
-	#region Dis assembing
+	#region Disassembling
 	public void disassembleSuspensionEvent()
 	{
 		loadingObj.SetActive(true);
